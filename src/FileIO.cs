@@ -610,8 +610,8 @@ public static class FileIO
     /// <summary>
     /// Picks the next default name by reading the two characters before ".bh" in each file name as
     /// a number. For example, "MY PROGRAM 07.bh" counts as 7 and the result is "MY PROGRAM 08".
-    /// Names whose two characters are not digits are ignored, and an empty folder gives "MY PROGRAM
-    /// 01".
+    /// Names whose two characters are not digits, or too short to hold two, are ignored, and an empty
+    /// folder gives "MY PROGRAM 01".
     /// </summary>
     public static string NewFileName()
     {
@@ -624,7 +624,7 @@ public static class FileIO
         foreach (FileInfo fileInfo in dirFiles)
         {
             int index = fileInfo.Name.IndexOf(extension);
-            string strNumber = fileInfo.Name.Substring(index - 2, 2);
+            string strNumber = index < 2 ? string.Empty : fileInfo.Name.Substring(index - 2, 2);
 
             int fIndex;
 
@@ -858,10 +858,16 @@ public static class FileIO
     }
 
     /// <summary>
-    /// Returns a fixed absolute path and does not read RobotUpdaterPathLocation.
+    /// Returns the path written in RobotUpdaterPathLocation when that file exists, else a fixed
+    /// absolute path.
     /// </summary>
     public static string LoadRobotUpdaterPath()
     {
+        if (File.Exists(RobotUpdaterPathLocation))
+        {
+            return File.ReadAllText(RobotUpdaterPathLocation).Trim();
+        }
+
         FileInfo fInfo = new FileInfo("/Applications/Robot Updater Software.app/Contents/MacOS/ZentevelidFirmwareUpdate");
 
         return fInfo.FullName;

@@ -335,8 +335,8 @@ public class GameSaveLoad : MonoBehaviour {
                     }
 
                 // Nothing is saved again here. The audio step gets a null list, so it only flashes
-                // an audio file already on disk under the input field's current text plus ".ad".
-                string audioname = inputField.text + ".ad";
+                // an audio file already on disk under the remembered name plus ".ad".
+                string audioname = filename + ".ad";
 
                 bool released = false;
 

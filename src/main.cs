@@ -1427,7 +1427,7 @@ public class main : MonoBehaviour {
 	}
 
 	public void StartRobotUpdater() {
-		var p = new System.Diagnostics.ProcessStartInfo("/Applications/Robot Updater Software.app/");
+		var p = new System.Diagnostics.ProcessStartInfo(FileIO.LoadRobotUpdaterPath());
 		System.Diagnostics.Process.Start(p);
 	}
 

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Marks a slot that a link added.
+public class CheckConflictItem : MonoBehaviour {
+}

@@ -1,0 +1,9 @@
+public static class Constants {
+	// The order of main.languageID
+	public enum languageType {
+		Eng,
+		French,
+		SpanishMexico,
+		Dutch
+	}
+}

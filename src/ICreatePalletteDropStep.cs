@@ -1,0 +1,5 @@
+using UnityEngine.EventSystems;
+
+public interface ICreatePalletteDropStep : IEventSystemHandler {
+	void CreatePalletteDropStep(int siblingIndex);
+}

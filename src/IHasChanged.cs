@@ -1,0 +1,5 @@
+using UnityEngine.EventSystems;
+
+public interface IHasChanged : IEventSystemHandler {
+	void HasChanged();
+}
