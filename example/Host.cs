@@ -316,7 +316,8 @@ public class Host {
 			case "type": {
 				InputField field = Find<InputField>(w.Length > 1 ? w[1] : "", false);
 				if (field == null) return "no field " + line + "\n";
-				string text = w.Length > 2 ? line.Trim().Substring(line.Trim().IndexOf(w[1]) + w[1].Length + 1) : "";
+				string[] typed = line.Trim().Split(' ', 3);
+				string text = typed.Length > 2 ? typed[2] : "";
 				field.caretPosition = text.Length;
 				field.text = text;
 				break;
