@@ -14,7 +14,6 @@ using UnityEngine.SceneManagement;
 using SpriteColor;
 
 public class Host {
-	static readonly string[] commands = {"icn_output_moveforward","icn_output_turn90r","icn_output_turn90l","icn_output_stop","icn_output_turn180r","icn_output_turn180l","icn_output_sound","icn_output_comair","icn_output_eyes","icn_output_timer","icn_input_comair","icn_input_btn","icn_input_sound","icn_input_servo","icn_function_link"};
 	static readonly string[] panels = {"DeleteAllPanel","TimerPanel","ColorPickerPanel","AudioSelectPanel","ComairInputSelectPanel","ComairOutputSelectPanel","IcnInputPanel","FirmwareUpdatePanel","BehaviourPanel","BehaviourOverwritePanel"};
 
 	Transform canvas, palette;
@@ -113,7 +112,10 @@ public class Host {
 	static void Prefabs() {
 		Resources.AddPrefab("Prefab/PalletteSlotSingle", Step(null));
 		Resources.AddPrefab("Prefab/PalletteSlot", Slot(null));
-		foreach (string c in commands.Concat(new[] {"icn_start", "icn_sound"})) Resources.AddPrefab("Prefab/RobotDino/" + c, Icon(c, true));
+		// an icon for every palette command (the conflict table's rows, and the link), the start and a sound
+		foreach (string c in ConflictItem.conflictItem.Select(row => row[0]).Concat(new[] {"icn_function_link", "icn_start", "icn_sound"})) {
+			Resources.AddPrefab("Prefab/RobotDino/" + c, Icon(c, true));
+		}
 		Resources.AddPrefab("Prefab/RobotDino/icn_sound_select", ListItem("icn_sound_select"));
 		Resources.AddPrefab("Prefab/RobotDino/icn_comair_select", ListItem("icn_comair_select"));
 		Resources.AddPrefab("Prefab/BehaviourFile", ListItem("BehaviourFile"));
