@@ -20,7 +20,7 @@ public static class MicrophoneRecord {
 
 	// The sound palette in pages of pageSize: the connected robot's default sounds, then the recordings.
 	public static string[][] getAudioRecordFile(int pageSize) {
-		string[] sounds = FileIO.robotType == FileIO.RobotType.GREEN ? greenSound : FileIO.robotType == FileIO.RobotType.BLUE ? blueSound : redSound;
+		string[] sounds = FileIO.getDefaultSoundFile(FileIO.robotType);
 		string[] records = Directory.GetFiles(_AudioFileLocation, "*.wav").Select(Path.GetFileNameWithoutExtension).OrderBy(n => n, System.StringComparer.Ordinal).ToArray();
 		sounds = sounds.Concat(records).ToArray();
 
