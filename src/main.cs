@@ -523,7 +523,7 @@ public class main : MonoBehaviour {
 						if (subDecodeCommand[effectIndex].IndexOf("icn_output_timer") >= 0) {
 							int timeoutValue=int.Parse(getItemValue(subDecodeCommand[effectIndex]));
 							if (timeoutValue > 240) timeoutValue = 240;
-							yield return new WaitForSeconds(timeoutValue);
+							for (int second = 0; second < timeoutValue && !forceAnimationClose; second++) yield return new WaitForSeconds(1.0f);
 						}
 						else if (subDecodeCommand[effectIndex].IndexOf("icn_sound_") >= 0) {
 							string soundFile = subDecodeCommand[effectIndex].Substring(10, subDecodeCommand[effectIndex].Length-10);
@@ -980,7 +980,7 @@ public class main : MonoBehaviour {
 			robotDinoSoundIndex++;
 			InitRobotDinoSoundStep();
 		} else if (palletteFileTap.transform.GetSiblingIndex () == palletteFirstSiblingIndex) {
-			if (robotDinoFileIndex == (robotDinoFile.Length-1) || 
+			if (robotDinoFile == null || robotDinoFileIndex == (robotDinoFile.Length-1) || 
 			    ( robotDinoFileIndex == (robotDinoFile.Length-2) && robotDinoFile[robotDinoFileIndex+1].Length == 0)) {
 				return;
 			}
@@ -1131,6 +1131,7 @@ public class main : MonoBehaviour {
 			if (gAudioSelectItem != null) {
 				currentItemValue = gAudioSelectItem.name;
 			}
+			gAudioSelectListItem = null;
 			
 			foreach (Transform child in audioSelectSlot.transform) {
 				Destroy (child.gameObject);
@@ -1152,6 +1153,7 @@ public class main : MonoBehaviour {
 						gAudioSelectListItem = icnCommand;		
 						gAudioSelectListItem.GetComponent<Image>().sprite = Resources.Load<Sprite> ("Micronoids/btn_generic9slice_dn");
 					} else if (currentItemValue != null && currentItemValue.CompareTo ("icn_sound_" + icnCommand.name) == 0) {
+						gAudioSelectListItem.GetComponent<Image>().sprite = Resources.Load<Sprite> ("Micronoids/btn_generic9slice_up");
 						gAudioSelectListItem = icnCommand;
 						gAudioSelectListItem.GetComponent<Image>().sprite = Resources.Load<Sprite> ("Micronoids/btn_generic9slice_dn");
 					}

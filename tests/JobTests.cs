@@ -32,6 +32,7 @@ public class JobTests {
 		e.Run("click MessageClose", "type TimerMin 00", "type TimerSec 12", "click TimerOK");
 		Assert.Contains("step 1: icn_output_timer_12\n", e.screen);
 		Assert.DoesNotContain("panel TimerPanel", e.screen);
+		Assert.Contains("run: stopped", e.Run("click Button3DPlay", "wait 3", "click Button3DClose", "wait 2"));
 	}
 
 	[Fact]
@@ -48,6 +49,8 @@ public class JobTests {
 		e.Run("click SoundOK");
 		Assert.Contains("step 1: icn_sound_growl\n", e.screen);
 		Assert.Contains("sound: chomp (playing)", e.Run("click ButtonPalletteSound", "click icn_sound_chomp"));
+		Assert.Contains("[roar*] [growl] [chomp] [SoundOK]", e.Run("press 1.0", "press 1.0", "click ButtonPalletteCommand", "drag 1.0 icn_output_sound"));
+		Assert.Contains("step 1: icn_sound_roar\n", e.Run("click SoundOK"));
 	}
 
 	[Fact]
