@@ -40,7 +40,7 @@ public class main : MonoBehaviour {
 	public int palletteThirdSiblingIndex;
 	
 	public GameObject message;
-	public Transform palletteDrops;		//4. palette drop area
+	public Transform palletteDrops;		// palette drop area
 	public Text commandText;
 	String[] decodeCommand;
 	enum AnimationMotion {
@@ -171,7 +171,7 @@ public class main : MonoBehaviour {
 			FileIO.SaveLanguageID (0);
 		}
 		languageID = FileIO.LoadLanguageID ();
-		if (languageID < 0 || languageID > 3) languageID = 0;
+		if (languageID < 0 || languageID > (int)Constants.languageType.Dutch) languageID = 0;
 		languageDropDown.value = languageID;
 
 		traceLineList = new ArrayList ();
@@ -464,7 +464,7 @@ public class main : MonoBehaviour {
 		for(int singleDrop_index=0; singleDrop_index < decodeCommand.Length; singleDrop_index++) {
 
 			// force close animation
-			if(forceAnimationClose) break;;
+			if(forceAnimationClose) break;
 
 			if (decodeCommand [singleDrop_index].Length > 0) {
 				adjustScrollbar(decodeCommand[singleDrop_index]);
@@ -482,7 +482,7 @@ public class main : MonoBehaviour {
 				for (int singleDropSlot_index = 0; singleDropSlot_index < subDecodeCommand.Length; singleDropSlot_index++) {
 
 					// force close animation
-					if(forceAnimationClose) break;;
+					if(forceAnimationClose) break;
 
 					index++;
 					if (subDecodeCommand [singleDropSlot_index].IndexOf ("icn_input_comair") == 0) {
@@ -518,7 +518,7 @@ public class main : MonoBehaviour {
 					subDecodeCommand = icnEffectStr.Split('#');
 					for (int effectIndex = 0; effectIndex<subDecodeCommand.Length; effectIndex++) {
 						// force close animation
-						if( forceAnimationClose ) break;;
+						if( forceAnimationClose ) break;
 
 						if (subDecodeCommand[effectIndex].IndexOf("icn_output_timer") >= 0) {
 							int timeoutValue=int.Parse(getItemValue(subDecodeCommand[effectIndex]));
@@ -549,7 +549,7 @@ public class main : MonoBehaviour {
 					for (int onlyMove_index = 0; onlyMove_index < subDecodeCommand.Length; onlyMove_index++) {
 
 						// force close animation
-						if(forceAnimationClose) break;;
+						if(forceAnimationClose) break;
 						
 						// call [Execute Command]]
 						yield return StartCoroutine(MoveCommandDino(subDecodeCommand[onlyMove_index]));
@@ -833,7 +833,7 @@ public class main : MonoBehaviour {
 						currentEmptyDrop = Instantiate(Resources.Load("Prefab/PalletteSlotSingle")) as GameObject;
 						currentEmptyDrop.transform.SetParent(palletteDrops, false);
 					} else {
-						GameObject GOslot = Instantiate(Resources.Load<GameObject>("Prefab/PalletteSlot")) as GameObject;
+						GameObject GOslot = Instantiate(Resources.Load<GameObject>("Prefab/PalletteSlot"));
 						GOslot.transform.SetParent(currentEmptyDrop.transform, false);
 						icnEntry.transform.SetParent(currentEmptyDrop.transform.GetChild(iconIndex).transform, false);
 					}
@@ -1508,44 +1508,44 @@ public class main : MonoBehaviour {
 			if (factoryPanel.activeSelf == true) {
 				labelStyle.normal.textColor = Color.green;
 				if (FileIO.robotType == FileIO.RobotType.RED) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "Magna Mustache Robot 連線", labelStyle);
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "Magna Mustache Robot 連線", labelStyle);
 				} else if (FileIO.robotType == FileIO.RobotType.GREEN) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "Zapp Rectangular Robot 連線", labelStyle);
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "Zapp Rectangular Robot 連線", labelStyle);
 				} else if (FileIO.robotType == FileIO.RobotType.BLUE) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "A.C.E. Robot 連線", labelStyle);
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "A.C.E. Robot 連線", labelStyle);
 				}
-			} else if (languageID == 1) {
+			} else if (languageID == (int)Constants.languageType.French) {
 				if (FileIO.robotType == FileIO.RobotType.RED) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "Magna Mustache Robot connecté");
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "Magna Mustache Robot connecté");
 				} else if (FileIO.robotType == FileIO.RobotType.GREEN) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "Zapp Rectangular Robot connecté");
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "Zapp Rectangular Robot connecté");
 				} else if (FileIO.robotType == FileIO.RobotType.BLUE) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "A.C.E. Robot connecté");
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "A.C.E. Robot connecté");
 				}
-			} else if (languageID == 2) {
+			} else if (languageID == (int)Constants.languageType.SpanishMexico) {
 				if (FileIO.robotType == FileIO.RobotType.RED) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "Magna Mustache El Robot está conectado");
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "Magna Mustache El Robot está conectado");
 				} else if (FileIO.robotType == FileIO.RobotType.GREEN) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "Zapp Rectangular El Robot está conectado");
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "Zapp Rectangular El Robot está conectado");
 				} else if (FileIO.robotType == FileIO.RobotType.BLUE) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "A.C.E. Robot El Robot está conectado");
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "A.C.E. Robot El Robot está conectado");
 				}
-			} else if (languageID == 3) {
+			} else if (languageID == (int)Constants.languageType.Dutch) {
 				if (FileIO.robotType == FileIO.RobotType.RED) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "Magna Mustache Robot verbonden");
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "Magna Mustache Robot verbonden");
 				} else if (FileIO.robotType == FileIO.RobotType.GREEN) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "Zapp Rectangular Robot verbonden");
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "Zapp Rectangular Robot verbonden");
 				} else if (FileIO.robotType == FileIO.RobotType.BLUE) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "A.C.E. Robot Robot verbonden");
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "A.C.E. Robot Robot verbonden");
 				}
 			} else
 			{
 				if (FileIO.robotType == FileIO.RobotType.RED) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "Magna Mustache Robot Connected");
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "Magna Mustache Robot Connected");
 				} else if (FileIO.robotType == FileIO.RobotType.GREEN) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "Zapp Rectangular Robot Connected");
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "Zapp Rectangular Robot Connected");
 				} else if (FileIO.robotType == FileIO.RobotType.BLUE) {
-					GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "A.C.E. Robot Connected");
+					GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "A.C.E. Robot Connected");
 				}
 			}
 			
@@ -1562,16 +1562,16 @@ public class main : MonoBehaviour {
 		} else {
 			if (factoryPanel.activeSelf == true) {
 				labelStyle.normal.textColor = Color.red;
-				GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "Robot 中斷", labelStyle);
-			} else if (languageID == 1) {
-				GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "Le robot est déconnecté");
-			} else if (languageID == 2) {
-				GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "El Robot está desconectado");
-			} else if (languageID == 3) {
-				GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "Robot is niet verbonden");
+				GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "Robot 中斷", labelStyle);
+			} else if (languageID == (int)Constants.languageType.French) {
+				GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "Le robot est déconnecté");
+			} else if (languageID == (int)Constants.languageType.SpanishMexico) {
+				GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "El Robot está desconectado");
+			} else if (languageID == (int)Constants.languageType.Dutch) {
+				GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "Robot is niet verbonden");
 			} else
 			{
-				GUI.Label(new Rect((float)(Screen.width/2), 15.0f, 500.0f, 20.0f), "Robot is Disconnected");
+				GUI.Label(new Rect(Screen.width/2, 15.0f, 500.0f, 20.0f), "Robot is Disconnected");
 			}
 		}
 	}
