@@ -128,12 +128,11 @@ public static class FileIO
     public static string[] LoadFile(string _Filename)
     {
         LoadXML(_Filename + extension);
-        if (_data.ToString() != string.Empty)
+        if (_data != string.Empty)
         {
             UserData _userData = FileIO.DeserializeObject(_data) as UserData;
 
-            string[] tempStr = _userData.CommandStr;
-            return tempStr;
+            return _userData.CommandStr;
         }
         return null;
     }
@@ -364,8 +363,7 @@ public static class FileIO
             if (command.IndexOf("icn_output_eyes") == 0)
             {
                 int index1 = command.LastIndexOf('_');
-                int tempval = Int32.Parse(command.Substring(index1 + 1, command.Length - (index1 + 1)));
-                val = tempval;
+                val = Int32.Parse(command.Substring(index1 + 1, command.Length - (index1 + 1)));
             }
         }
 
@@ -524,18 +522,18 @@ public static class FileIO
             BinaryWriter writer = new BinaryWriter(File.Open(_FileLocation + Path.DirectorySeparatorChar + _Filename,  FileMode.Create));
 
             // files number
-            int fileCounter = 0;                            // File Counter
+            int fileOffset = 0;                            // offset of the next file content
 
             writer.Write(totalAudio);
             // The first body starts after the count and the offset table. With two files of 100
             // and 200 bytes, the offsets are 12 and 112 and the output is 312 bytes. BinaryWriter
             // writes each int little-endian.
-            fileCounter = 4 + totalAudio * 4;
+            fileOffset = 4 + totalAudio * 4;
 
             for (int i = 0; i < totalAudio; i++)
             {
-                writer.Write(fileCounter);
-                fileCounter += audioFilesSize[i];
+                writer.Write(fileOffset);
+                fileOffset += audioFilesSize[i];
             }
 
             for (int i = 0; i < totalAudio; i++)
