@@ -123,7 +123,7 @@ public class GameSaveLoad : MonoBehaviour {
             // filled or not.
             int groupCount = 0;
 
-            string concontStr = string.Empty;
+            string groupStr = string.Empty;
             totalGroup ++;
 
             foreach (Transform child in drop.transform)
@@ -152,11 +152,11 @@ public class GameSaveLoad : MonoBehaviour {
                     // and a one-slot group gives just its name.
                     if (drop.transform.childCount > 1 && drop.transform.childCount != groupCount)
                     {
-                        concontStr = concontStr + icon.name + "#";
+                        groupStr = groupStr + icon.name + "#";
                     }
                     else
                     {
-                        concontStr += icon.name;
+                        groupStr += icon.name;
                     }
 
                     // All Audio Filename, must store into audioList
@@ -171,7 +171,7 @@ public class GameSaveLoad : MonoBehaviour {
                 }
             }
 
-            tmpList.Add(concontStr);
+            tmpList.Add(groupStr);
         }
 
         // CommandStr keeps one entry per group, empty ones included, so its indices line up with
@@ -257,7 +257,7 @@ public class GameSaveLoad : MonoBehaviour {
 
             bool modified = false;
 
-            int a = 0;
+            int savedIndex = 0;
             int totalGroup = 0;
             int totalCommand = 0;
 
@@ -268,7 +268,7 @@ public class GameSaveLoad : MonoBehaviour {
             {
                 int groupCount = 0;
 
-                string concontStr = string.Empty;
+                string groupStr = string.Empty;
                 totalGroup++;
 
                 foreach (Transform child in drop.transform)
@@ -292,28 +292,28 @@ public class GameSaveLoad : MonoBehaviour {
 
                         if (drop.transform.childCount > 1 && drop.transform.childCount != groupCount)
                         {
-                            concontStr = concontStr + icon.name + "#";
+                            groupStr = groupStr + icon.name + "#";
                         }
                         else
                         {
-                            concontStr += icon.name;
+                            groupStr += icon.name;
                         }
                     }
                 }
 
-                // a walks through the saved entries alongside the groups. Having more current
+                // savedIndex walks through the saved entries alongside the groups. Having more current
                 // groups than saved entries, or any differing string, marks the program as
                 // modified.
-                if (a == untouched.Length)
+                if (savedIndex == untouched.Length)
                 {
                     modified = true;
                 }
-                else if (string.Compare(concontStr, untouched[a++]) != 0)
+                else if (string.Compare(groupStr, untouched[savedIndex++]) != 0)
                 {
                     modified = true;
                 }
 
-                tmpList.Add(concontStr);
+                tmpList.Add(groupStr);
             }
 
             // The count test also catches having fewer current groups than saved ones, which the

@@ -48,11 +48,11 @@ public class Inventory : MonoBehaviour, IHasChanged, ICreatePalletteDropStep {
     }
 
     public void CreatePalletteDropStep(int siblingIndex) {
-        GameObject Prefab = Instantiate(Resources.Load("Prefab/PalletteSlotSingle")) as GameObject;
-        Prefab.transform.SetParent(palletteDrops, false);
+        GameObject newStep = Instantiate(Resources.Load("Prefab/PalletteSlotSingle")) as GameObject;
+        newStep.transform.SetParent(palletteDrops, false);
 
         if (siblingIndex != -1) {
-            Prefab.transform.SetSiblingIndex(siblingIndex);
+            newStep.transform.SetSiblingIndex(siblingIndex);
         }
         moveScrollbarToBottom = true;
     }
