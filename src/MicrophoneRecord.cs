@@ -10,7 +10,7 @@ public static class MicrophoneRecord {
 
 	public static string _AudioFileLocation = "." + Path.DirectorySeparatorChar + "Micronoids" + Path.DirectorySeparatorChar + "Recordings" + Path.DirectorySeparatorChar;
 
-	public static string getAudiordFileLocation() {
+	public static string getAudioRecordFileLocation() {
 		return _AudioFileLocation;
 	}
 

@@ -1031,7 +1031,7 @@ public class main : MonoBehaviour {
 			}
 			clip = (AudioClip)Resources.Load ("Sounds/"+_color+filename);
 		} else {
-			var fileinfo = new System.IO.FileInfo(MicrophoneRecord.getAudiordFileLocation()+filename+".wav");
+			var fileinfo = new System.IO.FileInfo(MicrophoneRecord.getAudioRecordFileLocation()+filename+".wav");
 			var urlPath = "file://" + fileinfo.FullName;
 			var www = new WWW(urlPath);
 			while (!www.isDone) {}
